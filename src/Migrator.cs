@@ -13,8 +13,6 @@ using Dratavo.Radium.AddonSync;
 using Dratavo.Radium.Desktop.Models.Addons;
 using Dratavo.Radium.Enumerations;
 using Dratavo.Radium.Games;
-using Dratavo.Radium.IO;
-using Dratavo.Radium.IO.Models;
 using Dratavo.Radium.PackageFormats;
 using Dratavo.Radium.Utilities;
 

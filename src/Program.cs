@@ -1,3 +1,5 @@
+using Dratavo.Radium.Desktop.Models.Addons;
+
 namespace Dratavo.Radium.Addons.Migration
 {
     class Program

@@ -1,0 +1,10 @@
+using System;
+
+namespace Dratavo.Radium.Addons.Migration.ModelsV5
+{
+    [Serializable]
+    internal enum EPackageType
+    {
+        Folder
+    }
+}

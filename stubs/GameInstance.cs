@@ -1,0 +1,70 @@
+// Stand-in for the desktop app's store of game instances (Dratavo.Radium.Games), which cannot be
+// had: the instances, in the order added, each under its Guid, kept in
+// Radium/GameInstances.json under LocalApplicationData.
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+using Dratavo.AddOns;
+using Newtonsoft.Json;
+
+namespace Dratavo.Radium.Games
+{
+    public static class GameInstance<TGame, TAddon>
+        where TGame : AddonGameInstance
+    {
+        private static List<TGame> _instances;
+
+        private static String FilePath
+        {
+            get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Radium", "GameInstances.json"); }
+        }
+
+        /// <summary>
+        /// Loaded on first use from GameInstances.json, when the file exists.
+        /// </summary>
+        public static IEnumerable<TGame> GetAllInstances()
+        {
+            if (_instances == null)
+            {
+                _instances = File.Exists(FilePath)
+                    ? JsonConvert.DeserializeObject<List<TGame>>(File.ReadAllText(FilePath))
+                    : new List<TGame>();
+            }
+
+            return _instances;
+        }
+
+        /// <summary>
+        /// An instance whose Guid is already there takes that place instead of being added twice.
+        /// </summary>
+        public static void Add(TGame instance)
+        {
+            GetAllInstances();
+            var index = _instances.FindIndex(i => i.Guid == instance.Guid);
+            if (index < 0)
+            {
+                _instances.Add(instance);
+            }
+            else
+            {
+                _instances[index] = instance;
+            }
+        }
+
+        /// <summary>
+        /// The instance takes the Guid and the place of the one under it.
+        /// </summary>
+        public static void Replace(Guid guid, TGame instance)
+        {
+            instance.Guid = guid;
+            Add(instance);
+        }
+
+        public static void SaveInstancesToDisk()
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(FilePath));
+            File.WriteAllText(FilePath, JsonConvert.SerializeObject(GetAllInstances(), Formatting.Indented));
+        }
+    }
+}
