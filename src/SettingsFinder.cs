@@ -14,7 +14,7 @@ namespace Dratavo.Radium.Addons.Migration
         /// </summary>
         private const String DirPattern = "curs..tion_9e9e83ddf3ed3ead*";
         private const String GameInstanceDatabaseFileName = "GameInstanceDatabase.dat";
-        private const String UserSettingsFileName = "user";
+        private const String UserSettingsFileName = "user.config";
 
         public static String FindV5SettingsPath()
         {
@@ -75,7 +75,7 @@ namespace Dratavo.Radium.Addons.Migration
                 return null;
             }
 
-            // The name has no wildcard, so only files named exactly "user" match, in any
+            // The name has no wildcard, so only files named exactly "user.config" match, in any
             // subfolder. When there are several, the first one enumerated is taken. Unlike in
             // FindV5SettingsPath, errors from this search are not caught here.
             var fileInfo = Directory
