@@ -15,7 +15,7 @@ namespace Dratavo.Radium.Addons.Migration
     internal class V5SerializationBinder : SerializationBinder
     {
         private const String V5Namespace = "Dratavo.AddOns.";
-        private static readonly String ModelsNamespace = typeof(ModelsV5.CGameInstance).Namespace + ".";
+        private const String ModelsNamespace = "Dratavo.Radium.Addons.Migration.ModelsV5.";
 
         public override Type BindToType(String assemblyName, String typeName)
         {

@@ -23,9 +23,9 @@ namespace Dratavo.AddOns
         [JsonProperty] private DateTime _lastPreviousMatchUpdate;
         [JsonProperty] private FileType _preferenceReleaseType;
         [JsonProperty] private GameMetric _metrics;
-        [JsonProperty] private AddonInstance[] _installedAddons = new AddonInstance[0];
+        [JsonProperty] private AddonInstance[] _installedAddons;
         [JsonProperty] private ScanResult[] _cachedScans;
-        private Dictionary<int, AddonInstance> _installedAddonsByID = new Dictionary<int, AddonInstance>();
+        private Dictionary<int, AddonInstance> _installedAddonsByID;
 
         public AddonGameInstance(int gameTypeId, String name, String installPath)
         {
