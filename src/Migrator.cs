@@ -317,11 +317,12 @@ namespace Dratavo.Radium.Addons.Migration
 								// so the converted instance takes its place under the current
 								// Guid.
 								GameInstance<AddonGameInstance, AddonInstance>.Replace(v7Instance.Guid, v5Instance);
+								otherInstances.Remove(v5Instance);
 							}
 							else //if it did have addons we will discard the v5 version ( assumes that the v7 version is more accurate )
 							{
-								// Only instances dropped here are excluded from the add step
-								// below.
+								// Instances dropped here, like those replaced above, are excluded
+								// from the add step below.
 								otherInstances.Remove(v5Instance);
 							}
 						}

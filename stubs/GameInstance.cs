@@ -35,21 +35,10 @@ namespace Dratavo.Radium.Games
             return _instances;
         }
 
-        /// <summary>
-        /// An instance whose Guid is already there takes that place instead of being added twice.
-        /// </summary>
         public static void Add(TGame instance)
         {
             GetAllInstances();
-            var index = _instances.FindIndex(i => i.Guid == instance.Guid);
-            if (index < 0)
-            {
-                _instances.Add(instance);
-            }
-            else
-            {
-                _instances[index] = instance;
-            }
+            _instances.Add(instance);
         }
 
         /// <summary>
@@ -57,8 +46,9 @@ namespace Dratavo.Radium.Games
         /// </summary>
         public static void Replace(Guid guid, TGame instance)
         {
+            GetAllInstances();
             instance.Guid = guid;
-            Add(instance);
+            _instances[_instances.FindIndex(i => i.Guid == guid)] = instance;
         }
 
         public static void SaveInstancesToDisk()
