@@ -78,7 +78,7 @@ namespace Dratavo.Radium.Addons.Migration
                         else if (array.Any())
                         {
                                 // if none of the merged instances have a default flag, then set the first instance to be the default instance
-                                array.First<AddonGameInstance>().IsDefaultInstance = true;
+                                array.First().IsDefaultInstance = true;
                         }
                         return array;
                 }
@@ -117,15 +117,15 @@ namespace Dratavo.Radium.Addons.Migration
                         v6.PreferenceAutoInstallUpdates = v5.PreferenceAutoInstallUpdates || v6.PreferenceAutoInstallUpdates;
                         // A null preference means it was never set. The v6 value wins when it is
                         // set; otherwise the v5 value is used, which may itself be null.
-                        v6.SetPrivateField<AddonGameInstance, bool?>("_preferenceQuickDeleteLibraries", MostRecentPreference<bool?>(v5.GetPrivateField<bool?>("_preferenceQuickDeleteLibraries"), v6.GetPrivateField<bool?>("_preferenceQuickDeleteLibraries"), null, (bool? a, bool? b) => a == b));
-                        v6.SetPrivateField<AddonGameInstance, bool?>("_preferenceDeleteSavedVariables", MostRecentPreference<bool?>(v5.GetPrivateField<bool?>("_preferenceDeleteSavedVariables"), v6.GetPrivateField<bool?>("_preferenceDeleteSavedVariables"), null, (bool? a, bool? b) => a == b));
-                        v6.SetPrivateField<AddonGameInstance, bool?>("_preferenceProcessFileCommands", MostRecentPreference<bool?>(v5.GetPrivateField<bool?>("_preferenceProcessFileCommands"), v6.GetPrivateField<bool?>("_preferenceProcessFileCommands"), null, (bool? a, bool? b) => a == b));
+                        v6.SetPrivateField("_preferenceQuickDeleteLibraries", MostRecentPreference(v5.GetPrivateField<bool?>("_preferenceQuickDeleteLibraries"), v6.GetPrivateField<bool?>("_preferenceQuickDeleteLibraries"), null, (a, b) => a == b));
+                        v6.SetPrivateField("_preferenceDeleteSavedVariables", MostRecentPreference(v5.GetPrivateField<bool?>("_preferenceDeleteSavedVariables"), v6.GetPrivateField<bool?>("_preferenceDeleteSavedVariables"), null, (a, b) => a == b));
+                        v6.SetPrivateField("_preferenceProcessFileCommands", MostRecentPreference(v5.GetPrivateField<bool?>("_preferenceProcessFileCommands"), v6.GetPrivateField<bool?>("_preferenceProcessFileCommands"), null, (a, b) => a == b));
                         v6.PreferenceShowAddOnInfo = (v5.PreferenceShowAddOnInfo && v6.PreferenceShowAddOnInfo);
                         v6.SetPrivateField("_preferenceAlternateFile", v5.PreferenceAlternateFile || v6.PreferenceAlternateFile);
                         v6.SetPrivateField("_lastPreviousMatchUpdate", MostRecent(v5.GetPrivateField<DateTime>("_lastPreviousMatchUpdate"), v6.GetPrivateField<DateTime>("_lastPreviousMatchUpdate")));
                         // For the release type, Release counts as the unset value. For example, v5
                         // = Beta with v6 = Release gives Beta.
-                        v6.SetPrivateField<AddonGameInstance, FileType>("_preferenceReleaseType", MostRecentPreference<FileType>(v5.PreferenceReleaseType, v6.PreferenceReleaseType, FileType.Release, (FileType a, FileType b) => a == b));
+                        v6.SetPrivateField("_preferenceReleaseType", MostRecentPreference(v5.PreferenceReleaseType, v6.PreferenceReleaseType, FileType.Release, (a, b) => a == b));
                         // Metrics are read from the private field instead of the property. This
                         // keeps a null on either side visible to MergeGameMetric.
                         v6.Metrics = MergeGameMetric(v5.GetPrivateField<GameMetric>("_metrics"), v6.GetPrivateField<GameMetric>("_metrics"));
@@ -190,8 +190,8 @@ namespace Dratavo.Radium.Addons.Migration
 
                         v6.PreferenceEnabled = (v5.PreferenceEnabled || v6.PreferenceEnabled);
                         v6.PreferenceAutoSync = v5.PreferenceAutoSync;
-                        v6.PreferenceAutoDelete = (v5.GetPrivateField<bool>("_preferenceAutoDelete") == true || v6.GetPrivateField<bool>("_preferenceAutoDelete") == true);
-                        v6.PreferenceBackupSavedVariables = (v5.GetPrivateField<bool>("_preferenceBackupSavedVariables") == true || v6.GetPrivateField<bool>("_preferenceBackupSavedVariables") == true);
+                        v6.PreferenceAutoDelete = (v5.GetPrivateField<bool>("_preferenceAutoDelete") || v6.GetPrivateField<bool>("_preferenceAutoDelete"));
+                        v6.PreferenceBackupSavedVariables = (v5.GetPrivateField<bool>("_preferenceBackupSavedVariables") || v6.GetPrivateField<bool>("_preferenceBackupSavedVariables"));
                         v6.LastSyncDate = MostRecent(v5.LastSyncDate, v6.LastSyncDate);
                         v6.SetPrivateField("_savedVariablesProfile", MergeAddonSettingsProfile(v5.GetPrivateField<AddOnSettingsProfile>("_savedVariablesProfile"), v6.GetPrivateField<AddOnSettingsProfile>("_savedVariablesProfile")));
                         return v6;
@@ -229,7 +229,7 @@ namespace Dratavo.Radium.Addons.Migration
                         {
                                 return null;
                         }
-                        return enumerable.ToArray<AddonInstance>();
+                        return enumerable.ToArray();
                 }
 
                 private static bool AreInstalledAddonsEqual(AddonInstance v5, AddonInstance v6)
@@ -254,11 +254,11 @@ namespace Dratavo.Radium.Addons.Migration
                         v6.DateUpdated = MostRecent(v5.DateUpdated, v6.DateUpdated);
                         // Each of these flags is true if either side has it set.
                         v6.SetPrivateField("_preferenceIsIgnored", v5.PreferenceIsIgnored || v6.PreferenceIsIgnored);
-                        v6.SetPrivateField<AddonInstance, bool?>("_preferenceAutoInstallUpdates", MostRecentPreference<bool?>(v5.GetPrivateField<bool?>("_preferenceAutoInstallUpdates"), v6.GetPrivateField<bool?>("_preferenceAutoInstallUpdates"), null, (bool? a, bool? b) => a == b));
+                        v6.SetPrivateField("_preferenceAutoInstallUpdates", MostRecentPreference(v5.GetPrivateField<bool?>("_preferenceAutoInstallUpdates"), v6.GetPrivateField<bool?>("_preferenceAutoInstallUpdates"), null, (a, b) => a == b));
                         v6.SetPrivateField("_isModified", v5.IsModified || v6.IsModified);
                         v6.SetPrivateField("_isWorkingCopy", v5.IsWorkingCopy || v6.IsWorkingCopy);
                         v6.SetPrivateField("_isFuzzyMatch", v5.IsFuzzyMatch || v6.IsFuzzyMatch);
-                        v6.SetPrivateField<AddonInstance, FileType?>("_preferenceReleaseType", MostRecentPreference<FileType?>(v5.GetPrivateField<FileType?>("_preferenceReleaseType"), v6.GetPrivateField<FileType?>("_preferenceReleaseType"), null, (FileType? a, FileType? b) => a == b));
+                        v6.SetPrivateField("_preferenceReleaseType", MostRecentPreference(v5.GetPrivateField<FileType?>("_preferenceReleaseType"), v6.GetPrivateField<FileType?>("_preferenceReleaseType"), null, (a, b) => a == b));
                         // The alternate-file preference follows the file that v6 actually has
                         // installed. When there is no installed file, the existing v6 value is
                         // left as it was.
@@ -268,7 +268,7 @@ namespace Dratavo.Radium.Addons.Migration
                         }
                         // Corrupted counts as the unset status. A v6 status of Corrupted therefore
                         // falls back to the v5 status, whatever that is.
-                        v6.SetPrivateField<AddonInstance, EAddOnStatus>("_status", MostRecentPreference<EAddOnStatus>(v5.Status, v6.Status, EAddOnStatus.Corrupted, (EAddOnStatus a, EAddOnStatus b) => a == b));
+                        v6.SetPrivateField("_status", MostRecentPreference(v5.Status, v6.Status, EAddOnStatus.Corrupted, (a, b) => a == b));
                         return v6;
                 }
 
