@@ -13,20 +13,20 @@ namespace Dratavo.Radium.Addons.Migration
         /// declared there, not inherited private ones. If nothing matches, GetField returns null
         /// and SetValue throws.
         /// </summary>
-        public static void SetPrivateField<TObj, TValue>(this TObj obj, String propertyName, TValue value)
+        public static void SetPrivateField<TObj, TValue>(this TObj obj, String fieldName, TValue value)
         {
-            var prop = typeof(TObj).GetField(propertyName, BindingFlags.Instance | BindingFlags.NonPublic);
-            prop.SetValue(obj, value);
+            var field = typeof(TObj).GetField(fieldName, BindingFlags.Instance | BindingFlags.NonPublic);
+            field.SetValue(obj, value);
         }
 
         /// <summary>
         /// Unlike SetPrivateField, this uses the runtime type. A missing field makes GetField
         /// return null and the next line throw, and a wrong TValue throws on the cast.
         /// </summary>
-        public static TValue GetPrivateField<TValue>(this object obj, String propertyName)
+        public static TValue GetPrivateField<TValue>(this object obj, String fieldName)
         {
-            var prop = obj.GetType().GetField(propertyName, BindingFlags.Instance | BindingFlags.NonPublic);
-            return (TValue) prop.GetValue(obj);
+            var field = obj.GetType().GetField(fieldName, BindingFlags.Instance | BindingFlags.NonPublic);
+            return (TValue) field.GetValue(obj);
         }
 
         #region Get Property Name Helpers
