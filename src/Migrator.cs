@@ -384,9 +384,7 @@ namespace Dratavo.Radium.Addons.Migration
 			{
 				// A stream of another root type yields null rather than an exception, and
 				// MigrateGameInstances then returns null.
-				var serializedObject = v5Formatter.Deserialize(fs) as BaseCacheableCollection<CObservableGameInstanceList>;
-
-				return serializedObject;
+				return v5Formatter.Deserialize(fs) as BaseCacheableCollection<CObservableGameInstanceList>;
 			}
 		}
 
@@ -616,7 +614,7 @@ namespace Dratavo.Radium.Addons.Migration
 				ReleaseType = MigrateFileType(v5.ReleaseType),
 				FileStatus = MigrateFileStatus(v5.FileStatus),
 				Dependencies = MigrateAddonFileDependencies(v5.Dependencies),
-				Modules = MigrateAddonModule(v5.Modules)
+				Modules = MigrateAddonModules(v5.Modules)
 			};
 		}
 
@@ -644,7 +642,7 @@ namespace Dratavo.Radium.Addons.Migration
 		}
 
 		// CAddOnFile.Modules       -->  List<AddonModule>
-		private static List<AddOnModule> MigrateAddonModule(List<CAddOnModule> v5s)
+		private static List<AddOnModule> MigrateAddonModules(List<CAddOnModule> v5s)
 		{
 			if (v5s == null) return null;
 			var v6s = new List<AddOnModule>();
