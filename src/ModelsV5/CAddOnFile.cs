@@ -21,7 +21,6 @@ namespace Dratavo.Radium.Addons.Migration.ModelsV5
             this.Fingerprints = new List<long>();
             this.FolderFingerprints = new Dictionary<string, List<long>>();
             this.Dependencies = new List<CAddOnFileDependency>();
-            this.Fingerprints = new List<long>();
         }
 
         [DataMember]

@@ -4,10 +4,10 @@ using System.Drawing;
 
 namespace Dratavo.Radium.Addons.Migration.ModelsV5
 {
-    [Serializable]
     /// <summary>
     /// Serializable class that represents a single AddOn category.
     /// </summary>
+    [Serializable]
     internal class CCategory
     {
         public CCategory()
